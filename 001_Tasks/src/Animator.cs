@@ -35,7 +35,7 @@ namespace Tasks
                         pixelColor = Color.FromArgb((pixelColor.R + pixelColor.G + pixelColor.B) / 3, (pixelColor.R + pixelColor.G + pixelColor.B) / 3, (pixelColor.R + pixelColor.G + pixelColor.B) / 3); //Calculate the average of the RGB values (therefor grayscale)
                         var alphaColor = int.Parse(pixelColor.R.ToString());  //Change between R,G or B whichever you like because they are all the same.
                         myStrBuilder.Append(getGrayShade(alphaColor));    //Append the correct character to a string.
-                        if (x == img.Width-1) myStrBuilder.Append("");
+                        if (x == img.Width-1) myStrBuilder.Append("\n");
                     }
                 }
                 myStrBuilder.Append("\n");

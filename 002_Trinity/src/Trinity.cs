@@ -42,7 +42,7 @@ namespace Trinity
                 if (Communicator.Looping) // Is looping? I must escape this loop!
                 {
                     cord = GetRandomTile(processor.Game.CurrentMap);
-                    Log(Logger.LogType.Info, "Looping. Setting random tile", cord[0] + "," + cord[1]);
+                    Log(Logger.LogType.INFO, "Looping. Setting random tile", cord[0] + "," + cord[1]);
 
                     Communicator.SendCommand(processor.WalkTo(cord));
                 }
@@ -69,7 +69,7 @@ namespace Trinity
                 {
                     if (cord[0] != processor.Game.Position[0] || cord[1] != processor.Game.Position[1])
                     {
-                        Log(Logger.LogType.Info, "Walking to random tile", cord[0] + "," + cord[1]);
+                        Log(Logger.LogType.INFO, "Walking to random tile", cord[0] + "," + cord[1]);
 
                         // An empty path means the tile can't be reached, so the target is dropped
                         // and later updates fall through to mining.
@@ -80,7 +80,7 @@ namespace Trinity
                     }
                     else
                     {
-                        Log(Logger.LogType.Info, "I reached my random tile", cord[0] + "," + cord[1]);
+                        Log(Logger.LogType.INFO, "I reached my random tile", cord[0] + "," + cord[1]);
                         cord = null;
                     }
                 }
@@ -129,7 +129,7 @@ namespace Trinity
                 {
                     // One step per idle update, so growing from 1 to 20 takes 19 updates.
                     miningRadius++;
-                    Log(Logger.LogType.Info, "Incressing mining radius", miningRadius.ToString());
+                    Log(Logger.LogType.INFO, "Incressing mining radius", miningRadius.ToString());
                 }
             }
         }
