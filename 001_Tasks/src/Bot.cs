@@ -43,6 +43,11 @@ namespace Tasks
             while (this.communicator.Client.Connected)
             {
                 string response = this.communicator.ReadResponse();
+                if (response == null)
+                {
+                    this.communicator.Close();
+                    break;
+                }
 
                 this.processor.UpdateGame(response);
                 if (this.processor.Game.Type != "dead")
