@@ -1,0 +1,46 @@
+namespace Tests
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+
+    using Tasks;
+    using Xunit;
+
+    public class ProcessorTests
+    {
+        [Fact]
+        public void LogsAnErrorForALineThatIsNotJsonAndGoesOn()
+        {
+            var processor = new Processor();
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                processor.UpdateGame("not json");
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+
+            processor.UpdateGame(TestBot.Status(1, 1, new object[0], new object[0], "+++", "+_+", "+++"));
+
+            Assert.Contains("ERROR", output.ToString());
+            Assert.Equal("status update", processor.Game.Type);
+        }
+
+        [Fact]
+        public void WalksAroundAWall()
+        {
+            var processor = new Processor();
+            processor.UpdateGame(TestBot.Status(1, 2, new object[0], new object[0], "+++++", "+___+", "+_+_+", "+++++"));
+
+            var route = processor.Pathfinder.FindPath(new[] { 1, 2 }, new[] { 3, 2 });
+
+            Assert.Equal(new[] { "1,2", "1,1", "2,1", "3,1", "3,2" }, route.Select(tile => tile.X + "," + tile.Y));
+            Assert.Equal("UP", processor.WalkTo(new[] { 3, 2 }));
+        }
+    }
+}
