@@ -30,14 +30,15 @@ namespace Tests
         }
 
         [Fact]
-        public void PlaysARoundAndBombsTheRockAway()
+        public async Task PlaysARoundAndBombsTheRockAway()
         {
             var server = new Thread(() => new Server(new[] { "+++++++", "+1_#__+", "+_+_+_+", "+_____+", "+++++++" }).Run(300, 30));
             server.Start();
             Thread.Sleep(1000);
             var bot = new TestBot();
+            var play = Task.Run(bot.Play);
 
-            Assert.True(Task.Run(bot.Play).Wait(TimeSpan.FromSeconds(60)), "Play did not return");
+            Assert.Same(play, await Task.WhenAny(play, Task.Delay(TimeSpan.FromSeconds(60))));
 
             server.Join();
             Assert.Equal("round end", bot.Processor.Game.Type);
