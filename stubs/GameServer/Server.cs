@@ -140,7 +140,8 @@ namespace GameServer
 
         private void Tick()
         {
-            foreach (var bomb in this.bombs.Where(b => --b.State == 0).ToList())
+            this.bombs.ForEach(bomb => bomb.State--);
+            foreach (var bomb in this.bombs.FindAll(bomb => bomb.State == 0))
             {
                 Console.WriteLine("Bomb at " + bomb.X + "," + bomb.Y + " explodes");
                 this.bombs.Remove(bomb);
