@@ -1,8 +1,6 @@
 namespace Tests
 {
     using System;
-    using System.IO;
-    using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
 
@@ -14,19 +12,9 @@ namespace Tests
         [Fact]
         public void PlayReturnsWhenNoServerListens()
         {
-            var output = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                new Trinity.Trinity().Play();
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
+            var output = TestBot.Output(() => new Trinity.Trinity().Play());
 
-            Assert.Contains("Unable to connect to localhost:54321", output.ToString());
+            Assert.Contains("Unable to connect to localhost:54321", output);
         }
 
         [Fact]

@@ -1,7 +1,5 @@
 namespace Tests
 {
-    using System;
-    using System.IO;
     using System.Linq;
 
     using Tasks;
@@ -13,21 +11,11 @@ namespace Tests
         public void LogsAnErrorForALineThatIsNotJsonAndGoesOn()
         {
             var processor = new Processor();
-            var output = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                processor.UpdateGame("not json");
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
+            var output = TestBot.Output(() => processor.UpdateGame("not json"));
 
             processor.UpdateGame(TestBot.Status(1, 1, new object[0], new object[0], "+++", "+_+", "+++"));
 
-            Assert.Contains("ERROR", output.ToString());
+            Assert.Contains("ERROR", output);
             Assert.Equal("status update", processor.Game.Type);
         }
 

@@ -1,5 +1,6 @@
 namespace Tests
 {
+    using System;
     using System.IO;
     using System.Reflection;
 
@@ -8,7 +9,7 @@ namespace Tests
 
     /// <summary>
     /// Trinity as a new program starts it, with a written-to MemoryStream, its choice callable on a
-    /// given update, and the last game it played on kept.
+    /// given update, and the last game it played on kept; also what an action prints, and a status update.
     /// </summary>
     internal class TestBot : Trinity.Trinity
     {
@@ -18,6 +19,23 @@ namespace Tests
         {
             typeof(Trinity.Trinity).GetField("cord", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             this.Communicator.Writer = new MemoryStream();
+        }
+
+        public static string Output(Action action)
+        {
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+
+            return output.ToString();
         }
 
         public static string Status(int x, int y, object[] players, object[] bombs, params string[] map)
