@@ -7,11 +7,13 @@ namespace Tests
 
     public class ProcessorTests
     {
-        [Fact]
-        public void LogsAnErrorForALineThatIsNotJsonAndGoesOn()
+        [Theory]
+        [InlineData("not json")]
+        [InlineData("null")]
+        public void LogsAnErrorForALineThatIsNotJsonAndGoesOn(string line)
         {
             var processor = new Processor();
-            var output = TestBot.Output(() => processor.UpdateGame("not json"));
+            var output = TestBot.Output(() => processor.UpdateGame(line));
 
             processor.UpdateGame(TestBot.Status(1, 1, new object[0], new object[0], "+++", "+_+", "+++"));
 

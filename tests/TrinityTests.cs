@@ -24,12 +24,14 @@ namespace Tests
             Assert.Equal(command, Choose(new TestBot(), new Processor(), status));
         }
 
-        [Fact]
-        public void StepsOutOfABlast()
+        [Theory]
+        [InlineData(5, "RIGHT")]
+        [InlineData(3, "SAY That's a nice trick!")]
+        public void StepsOutOfABlastOrSaysSoWhenBoxedIn(int playerX, string command)
         {
-            var status = TestBot.Status(2, 1, new object[0], new object[] { new { x = 1, y = 1, state = 5 } }, "+++++++", "+_____+", "+++++++");
+            var status = TestBot.Status(2, 1, new object[] { new { id = 2, x = playerX, y = 1 } }, new object[] { new { x = 1, y = 1, state = 5 } }, "+++++++", "+_____+", "+++++++");
 
-            Assert.Equal("RIGHT", Choose(new TestBot(), new Processor(), status));
+            Assert.Equal(command, Choose(new TestBot(), new Processor(), status));
         }
 
         [Fact]

@@ -61,8 +61,9 @@ namespace Tasks
                 List<MapCordModel> reachable = result.FindAll(x => x.Score == lowest);
                 MapCordModel bestTile = reachable.FirstOrDefault(x => x.PlayerDistance == reachable.Max(y => y.PlayerDistance));
 
-                if (bestTile != null)
-                    return this.WalkTo(bestTile.Position);
+                string step = bestTile != null ? this.WalkTo(bestTile.Position) : "";
+                if (step != "")
+                    return step;
             }
 
             return failureCommand;
@@ -105,7 +106,7 @@ namespace Tasks
         {
             try
             {
-                Game = JsonConvert.DeserializeObject<GameModel>(Response);
+                Game = JsonConvert.DeserializeObject<GameModel>(Response) ?? new GameModel();
                 if (Game.Type == "status update")
                     this.Pathfinder = new Pathfinder(Game.CurrentMap, Game.Bombs, Game.Players);
                 if (Game.Players.Count != 0)
