@@ -58,7 +58,7 @@ namespace Trinity
                     if (nearestPlayer.Distance <= dropBombRadius && myBomb == 0)
                     {
                         Communicator.SendCommand("BOMB");
-                        myBomb = 5;
+                        myBomb = bombTicks;
                     }
                     else
                         Communicator.SendCommand(processor.WalkTo(nearestPlayer.Position));
@@ -111,7 +111,7 @@ namespace Trinity
                             if (myBomb == 0)
                             {
                                 Communicator.SendCommand("BOMB");
-                                myBomb = 5;
+                                myBomb = bombTicks;
                             }
                         }
                     }

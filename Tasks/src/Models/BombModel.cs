@@ -11,7 +11,7 @@ namespace Tasks.Models
         {
             get
             {
-                return new[] { this.X - 2, this.X + 2 };
+                return new[] { this.X - Blast, this.X + Blast };
             }
         }
 
@@ -19,7 +19,7 @@ namespace Tasks.Models
         {
             get
             {
-                return new[] { this.Y - 2, this.Y + 2 };
+                return new[] { this.Y - Blast, this.Y + Blast };
             }
         }
 
