@@ -11,12 +11,9 @@ namespace Tasks
     {
         public string AsciiFromFile(string path, string pre = "")
         {
-            string current = "";
             var lines = File.ReadAllLines(path);
 
-            current = lines.Aggregate(current, (current1, line) => current1 + pre + line + "\n");
-
-            return current;
+            return lines.Aggregate("", (current, line) => current + pre + line + "\n");
         }
 
         public string ImageToAscii(string path)
@@ -33,7 +30,7 @@ namespace Tasks
                     {
                         var pixelColor = img.GetPixel(x, i);
                         pixelColor = Color.FromArgb((pixelColor.R + pixelColor.G + pixelColor.B) / 3, (pixelColor.R + pixelColor.G + pixelColor.B) / 3, (pixelColor.R + pixelColor.G + pixelColor.B) / 3); //Calculate the average of the RGB values (therefor grayscale)
-                        var alphaColor = int.Parse(pixelColor.R.ToString());  //Change between R,G or B whichever you like because they are all the same.
+                        var alphaColor = pixelColor.R;  //Change between R,G or B whichever you like because they are all the same.
                         myStrBuilder.Append(getGrayShade(alphaColor));    //Append the correct character to a string.
                         if (x == img.Width-1) myStrBuilder.Append("\n");
                     }
