@@ -76,7 +76,7 @@ namespace Tasks
         {
             foreach (MapCordModel cord in cords)
             {
-                cord.Score = (this.FindPath(position, cord.Position).Last()).Score;
+                cord.Score = this.FindPath(position, cord.Position).Last().Score;
             }
 
             return cords;

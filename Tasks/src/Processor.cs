@@ -32,7 +32,7 @@ namespace Tasks
 
         public int DistanceToPlayer(int id)
         {
-            PlayerModel player = Game.Players.FirstOrDefault((x => x.Id == id));
+            PlayerModel player = Game.Players.FirstOrDefault(x => x.Id == id);
             return player != null ? Distance(Game.Position, player.Position) : 9999;
         }
 
@@ -52,7 +52,7 @@ namespace Tasks
                 {
                     distances = Game.Players.Select(player => Pathfinder.Distance(tile.Position, player.Position)).ToList();
                     if (distances.Count != 0)
-                        tile.PlayerDistance = distances.Min(x => x); // Najkratsia vzdialenost hraca od policka
+                        tile.PlayerDistance = distances.Min(); // Najkratsia vzdialenost hraca od policka
                     else
                         tile.PlayerDistance = 99;
                 }
