@@ -154,10 +154,9 @@ namespace Trinity
             var random = new Random();
             // Index drawn uniformly over the free "." tiles, then that many entries are skipped in
             // a rebuilt list.
-            var s = random.Next(0, map.FindAll(x => x.Type == ".").Count);
-            var cordinates = map.FindAll(x => x.Type == ".").Skip(s)
+            var index = random.Next(0, map.FindAll(x => x.Type == ".").Count);
+            return map.FindAll(x => x.Type == ".").Skip(index)
                 .First().Position;
-            return cordinates;
         }
 
         private static bool InDanger(Processor processor)
